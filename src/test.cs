@@ -1,0 +1,71 @@
+using UnityEngine;
+using System.Collections;
+
+public class test : MonoBehaviour {
+
+	public Transform [] positions;
+	public int [] angles;
+	int incrementer;
+	float distance;
+	bool once = true;
+	
+	
+	// Update is called once per frame
+	void Update () {
+		changePOs();
+	}
+
+
+	public void changePOs()
+	{
+		if(Input.GetKeyDown(KeyCode.RightArrow) && once){
+			// This blocks new coroutines until testPP finishes and resets it, so two moves never
+			// overlap.
+			once = false;
+		distance = Vector3.Distance(this.transform.position, positions[incrementer].position);
+		StartCoroutine(testJJ());
+		StartCoroutine(testPP());
+	}
+	}
+
+	IEnumerator testJJ()
+	{
+		while(distance > 0.1f)
+		{
+		distance = Vector3.Distance(transform.position, positions[incrementer].position);
+		Vector3 direction = positions[incrementer].position - transform.position;
+		Vector3 target = direction.normalized;
+		// The speed is 10 units per second, and the loop stops within 0.1 units of the target.
+		transform.position += target * Time.deltaTime * 10;
+		yield return null;
+		print (distance);
+		}
+
+	}
+
+	IEnumerator testPP()
+	{
+		while(transform.eulerAngles.y != angles[incrementer])
+		{
+			// At 60 fps, 2.5 degrees per frame is 150 degrees per second. The angle is then
+			// snapped to the exact target.
+			transform.eulerAngles -= new Vector3(0,2.5f,0);
+			yield return null;
+			if(transform.eulerAngles.y <= angles[incrementer])
+			{
+				break;
+			}
+		}
+
+		transform.eulerAngles = new Vector3(transform.eulerAngles.x , angles[incrementer] , transform.eulerAngles.z);
+	
+		incrementer++;
+		// The index wraps after 3, so positions and angles each need at least 4 entries.
+		if(incrementer>3)
+			incrementer = 0;
+
+		once = true;
+	}
+	
+
+}
