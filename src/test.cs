@@ -58,6 +58,9 @@ public class test : MonoBehaviour {
 		}
 
 		transform.eulerAngles = new Vector3(transform.eulerAngles.x , angles[incrementer] , transform.eulerAngles.z);
+		// testJJ reads positions[incrementer] until it arrives, so the index moves on only then.
+		while(distance > 0.1f)
+			yield return null;
 	
 		incrementer++;
 		// The index wraps after 3, so positions and angles each need at least 4 entries.
