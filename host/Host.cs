@@ -60,14 +60,21 @@ public static class Host {
 			Console.WriteLine ("type: click Method [arg] | touch Object Other | key RightArrow | wait seconds | show Object");
 			break;
 		}
-		for (int i = 0; i < frames; i++)
+		for (int i = 0; i < frames; i++) {
+			if (Engine.pending != null)
+				PrintChanges ();
 			Engine.Frame (Step);
+		}
+		PrintChanges ();
+		Console.SetOut (console);
+		return output.ToString ();
+	}
+
+	static void PrintChanges () {
 		foreach (var change in Snapshot ().Where (p => before.TryGetValue (p.Key, out var was) ? was != p.Value : !p.Key.Contains ('/')))
 			Console.WriteLine (change.Key + ": " + change.Value);
 		foreach (var gone in before.Keys.Where (k => !k.Contains (' ') && !k.Contains ('/') && GameObject.Find (k) == null))
 			Console.WriteLine (gone + ": removed");
-		Console.SetOut (console);
-		return output.ToString ();
 	}
 
 	/// <summary>A button's OnClick: the method, with an int or string argument, on the shown component

@@ -13,7 +13,8 @@ namespace UnityEngine {
 		/// <summary>Builds the named scene when a load takes effect; the host sets it.</summary>
 		public static Action<string> SceneBuilder;
 		public static string Scene;
-		internal static string pending;
+		/// <summary>The scene that loads at the next frame.</summary>
+		public static string pending { get; internal set; }
 		static readonly List<Wait> waits = new List<Wait> ();
 		static double now;
 		static int frame;
