@@ -12,7 +12,6 @@ namespace UnityEngine {
 		public static readonly List<GameObject> Objects = new List<GameObject> ();
 		/// <summary>Builds the named scene when a load takes effect; the host sets it.</summary>
 		public static Action<string> SceneBuilder;
-		public static string Scene;
 		/// <summary>The scene that loads at the next frame.</summary>
 		public static string pending { get; internal set; }
 		static readonly List<Wait> waits = new List<Wait> ();
@@ -28,9 +27,9 @@ namespace UnityEngine {
 			if (pending != null) {
 				Objects.Clear ();
 				waits.Clear ();
-				Scene = pending;
+				var scene = pending;
 				pending = null;
-				SceneBuilder (Scene);
+				SceneBuilder (scene);
 			}
 			frame++;
 			Time.deltaTime = step * Time.timeScale;
