@@ -35,8 +35,9 @@ public class test : MonoBehaviour {
 		distance = Vector3.Distance(transform.position, positions[incrementer].position);
 		Vector3 direction = positions[incrementer].position - transform.position;
 		Vector3 target = direction.normalized;
-		// The speed is 10 units per second, and the loop stops within 0.1 units of the target.
-		transform.position += target * Time.deltaTime * 10;
+		// The speed is 10 units per second, a step goes no further than the target, and the loop stops
+		// within 0.1 units of it.
+		transform.position += target * Mathf.Min(Time.deltaTime * 10, distance);
 		yield return null;
 		print (distance);
 		}
@@ -51,7 +52,8 @@ public class test : MonoBehaviour {
 			// snapped to the exact target.
 			transform.eulerAngles -= new Vector3(0,2.5f,0);
 			yield return null;
-			if(transform.eulerAngles.y <= angles[incrementer])
+			// A step below 0 wraps to above 357.5, which passes a target under 2.5 too.
+			if(transform.eulerAngles.y <= angles[incrementer] || transform.eulerAngles.y > angles[incrementer] + 357.5f)
 			{
 				break;
 			}

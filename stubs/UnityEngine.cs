@@ -226,6 +226,10 @@ namespace UnityEngine {
 		};
 	}
 
+	public static class Mathf {
+		public static float Min (float a, float b) => Math.Min (a, b);
+	}
+
 	public static class Time {
 		public static float deltaTime;
 		public static float fixedDeltaTime = 0.02f;

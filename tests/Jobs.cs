@@ -257,6 +257,8 @@ public class Jobs {
 		var mover = Find ("Mover").transform;
 		var stops = new [] { new Vector3 (0, 0, 10), new Vector3 (-10, 0, 10), new Vector3 (-10, 0, 0), new Vector3 (0, 0, 0), new Vector3 (0, 0, 10) };
 		var angles = new [] { 0, 270, 180, 90, 0 };
+		// Just above 0, as float rounding may leave it: the first turn, to 0, passes 0 and stops there.
+		mover.eulerAngles = new Vector3 (0, 0.01f, 0);
 		for (int i = 0; i < stops.Length; i++) {
 			Run ("key RightArrow");
 			Run ("wait 0.5");
@@ -265,6 +267,15 @@ public class Jobs {
 			Near (stops [i], mover.position);
 			Assert.Equal (angles [i], mover.eulerAngles.y);
 		}
+		// At 30 frames a second a step (1/3) is longer than the 0.2 left: the mover still arrives, and the
+		// next press is taken.
+		mover.position = new Vector3 (-9.8f, 0, 10);
+		for (int press = 0; press < 2; press++) {
+			Input.Press (KeyCode.RightArrow);
+			for (int i = 0; i < 60; i++)
+				Engine.Frame (1 / 30f);
+		}
+		Near (new Vector3 (-10, 0, 0), mover.position);
 	}
 
 	[Fact]
