@@ -22,7 +22,7 @@ public class uiManager : MonoBehaviour {
 	public GameObject pausePanel;
 	public GameObject[] Vehicles;
 
-	GameObject x;
+	GameObject activeVehicle;
 
 	int switcher=0;
 
@@ -89,34 +89,34 @@ public class uiManager : MonoBehaviour {
 	}
 	IEnumerator pausePanelVisible(){
 		pausePanel.SetActive (true);
-		C1 ();
+		PauseGameplay ();
 		for(int i=0;i<gameplay_buttons.Length;i++)
 			gameplay_buttons [i].SetActive (false);
 		yield return null;
 	}
 	IEnumerator pausePanelInvisible(){
-		C2 ();
+		ResumeGameplay ();
 		for(int i=0;i<gameplay_buttons.Length;i++)
 			gameplay_buttons [i].SetActive (true);
-		pausePanel.gameObject.SetActive (false);
+		pausePanel.SetActive (false);
 		yield return null;
 	}
 
 	/// <summary>
-	/// Remembers the active vehicle in x. C2 depends on C1 having run first.
+	/// Remembers the active vehicle. ResumeGameplay depends on PauseGameplay having run first.
 	/// </summary>
-	public void C1(){
+	public void PauseGameplay(){
 		for (int i = 0; i < Vehicles.Length; i++) {
-			if (Vehicles [i].gameObject.activeSelf) {
-				x = Vehicles [i];
+			if (Vehicles [i].activeSelf) {
+				activeVehicle = Vehicles [i];
 			}
 		}
-		x.GetComponent<Rigidbody> ().isKinematic = true;
+		activeVehicle.GetComponent<Rigidbody> ().isKinematic = true;
 		timer.gameOver = true;
 	}
 
-	public void C2(){
-		x.GetComponent<Rigidbody> ().isKinematic = false;	
+	public void ResumeGameplay(){
+		activeVehicle.GetComponent<Rigidbody> ().isKinematic = false;	
 		timer.gameOver = false;
 	}
 
@@ -129,7 +129,7 @@ public class uiManager : MonoBehaviour {
 	}
 
 	IEnumerator failedPanelVisible(){
-		failedPanel.gameObject.SetActive (true);
+		failedPanel.SetActive (true);
 		yield return null;
 	}
 
@@ -154,12 +154,12 @@ public class uiManager : MonoBehaviour {
 		if (levelSelection.loadedLevelno > 7) {
 			levelSelection.loadedLevelno = 1;
 		}
-		int u = PlayerPrefs.GetInt ("levelsUnlocked", 1);
-		if (u < 7) {
-			u = u + 1;
+		int levelsUnlocked = PlayerPrefs.GetInt ("levelsUnlocked", 1);
+		if (levelsUnlocked < 7) {
+			levelsUnlocked = levelsUnlocked + 1;
 		}
 
-		PlayerPrefs.SetInt ("levelsUnlocked", u);
+		PlayerPrefs.SetInt ("levelsUnlocked", levelsUnlocked);
 
 		SceneManager.LoadScene ("test4");
 	}
@@ -199,8 +199,7 @@ public class uiManager : MonoBehaviour {
 
 	}
 	void ShowAdGameOver(){
-		int callVC= 0;
-		callVC = PlayerPrefs.GetInt ("AdCallVC",0);
+		int callVC = PlayerPrefs.GetInt ("AdCallVC",0);
 		// The persisted counter shows an interstitial on every other game over: 0 shows, 1 skips,
 		// 2 shows.
 		if (callVC % 2 == 0) {
@@ -244,9 +243,9 @@ public class uiManager : MonoBehaviour {
 	/// Shows the panel for two seconds.
 	/// </summary>
 	public void SHowAnimationPanel(){
-		StartCoroutine (CO1());
+		StartCoroutine (animationPanelVisible());
 	}
-	IEnumerator CO1(){
+	IEnumerator animationPanelVisible(){
 		animationPanel.SetActive (true);
 		yield return new WaitForSeconds (2f);
 		animationPanel.SetActive (false);
