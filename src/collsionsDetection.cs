@@ -32,7 +32,7 @@ public class collsionsDetection : MonoBehaviour {
 		if (incoming.gameObject.CompareTag (pickUpPlace)&&justOnce2) { //user has reached the pick up place
 			
 			justOnce2 = false;
-			manager_script.ReachedPIckUpPlace ();
+			manager_script.ReachedPickUpPlace ();
 		} 
 		if (incoming.gameObject.CompareTag (checkpoints)) { //user has passed a checkpoint
 			// Disabling the checkpoint means the arrow turns once per checkpoint.

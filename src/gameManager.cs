@@ -190,10 +190,10 @@ public class gameManager : MonoBehaviour {
 		Level7Checkpoints [15] = finalDestination.transform;
 
 	}
-	public void ReachedPIckUpPlace(){
+	public void ReachedPickUpPlace(){
 		ChangeArrowDirection ();
 		DisableCarAndControls ();
-		ui_script.SHowAnimationPanel ();
+		ui_script.ShowAnimationPanel ();
 		StartCoroutine (StartCharactersAndCamera ());
 	}
 
@@ -223,7 +223,7 @@ public class gameManager : MonoBehaviour {
 		// Six boardings start departure. Exact equality means any call after the sixth does
 		// nothing.
 		if (pessangersPicked == 6) {
-			ui_script.SHowAnimationPanel ();
+			ui_script.ShowAnimationPanel ();
 			StartCoroutine (ReadyToMove ());
 		}
 	}

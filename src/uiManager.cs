@@ -242,7 +242,7 @@ public class uiManager : MonoBehaviour {
 	/// <summary>
 	/// Shows the panel for two seconds.
 	/// </summary>
-	public void SHowAnimationPanel(){
+	public void ShowAnimationPanel(){
 		StartCoroutine (animationPanelVisible());
 	}
 	IEnumerator animationPanelVisible(){
