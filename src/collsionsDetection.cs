@@ -22,9 +22,9 @@ public class collsionsDetection : MonoBehaviour {
 			StartCoroutine (LevelEnded ());
 		} 
 		if (incoming.gameObject.CompareTag (coin)) { //user has picked up a coin
-			int cion = PlayerPrefs.GetInt ("coins");
-			cion += 10;
-			PlayerPrefs.SetInt ("coins", cion);
+			int coins = PlayerPrefs.GetInt ("coins");
+			coins += 10;
+			PlayerPrefs.SetInt ("coins", coins);
 			ui_script.UpdateCoins ();
 			// Disabling the coin stops it from paying its 10 coins again.
 			incoming.gameObject.SetActive (false);
@@ -46,9 +46,9 @@ public class collsionsDetection : MonoBehaviour {
 	/// </summary>
 	IEnumerator LevelEnded()
 	{
-		int cion = PlayerPrefs.GetInt ("coins");
-		cion += 1000;
-		PlayerPrefs.SetInt ("coins", cion);
+		int coins = PlayerPrefs.GetInt ("coins");
+		coins += 1000;
+		PlayerPrefs.SetInt ("coins", coins);
 		yield return new WaitForSeconds (0.5f);
 		ui_script.showLevelCompletePanel ();
 		ui_script.UpdateCoins ();
