@@ -49,8 +49,7 @@ public class gameManager : MonoBehaviour {
 	/// set. The vehicle must be chosen before the arrow gets its first target.
 	/// </summary>
 	void Awake (){
-		GameObject City = Instantiate(Resources.Load("Environment City")) as GameObject;
-		CityObject = City;
+		CityObject = Instantiate(Resources.Load("Environment City")) as GameObject;
 		PicnicTerrain = Instantiate (Resources.Load ("Terrain")) as GameObject;
 		// Found by child position (5th child, then its 3rd child), so reordering the terrain
 		// prefab's children changes the target.
@@ -130,9 +129,9 @@ public class gameManager : MonoBehaviour {
 	/// Lifts the car 3 units and keeps only its heading, which rights a car that has rolled over.
 	/// </summary>
 	public void resetCar(){
-		Vector3 v2 = Vehicles [selectedVehicle - 1].transform.position;
-		v2 = new Vector3 (v2.x, v2.y + 3, v2.z);
-		Vehicles [selectedVehicle-1].transform.position = v2;
+		Vector3 position = Vehicles [selectedVehicle - 1].transform.position;
+		position = new Vector3 (position.x, position.y + 3, position.z);
+		Vehicles [selectedVehicle-1].transform.position = position;
 		Vehicles [selectedVehicle-1].transform.eulerAngles = new Vector3(0,Vehicles[selectedVehicle-1].transform.eulerAngles.y,0);
 	}
 	void SetCamperForVehicleAtPickUpPlace(){
