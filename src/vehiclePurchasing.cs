@@ -73,9 +73,8 @@ public class vehiclePurchasing : MonoBehaviour {
 
 
 	public void PurchaseVehicle(){
-		int price=0;
 		// The price is read even for car 1, so vehicles[0] also needs a vehiclePrice component.
-		price = vehicles[selectedCar-1].GetComponent<vehiclePrice>().price;
+		int price = vehicles[selectedCar-1].GetComponent<vehiclePrice>().price;
 		if(selectedCar >1){
 			if(price <= coins){
 				coins-=price;
@@ -253,11 +252,10 @@ public class vehiclePurchasing : MonoBehaviour {
 
 	public void ViewVehicle(int x)
 	{
-		int y = x - 1;
 		for(int i=0 ; i < vehicles.Length ; i++){
 			vehicles[i].SetActive(false);
 		}
-		vehicles[y].SetActive(true);
+		vehicles[x - 1].SetActive(true);
 
 
 	}
