@@ -12,23 +12,23 @@ public class test : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		changePOs();
+		changePosition();
 	}
 
 
-	public void changePOs()
+	public void changePosition()
 	{
 		if(Input.GetKeyDown(KeyCode.RightArrow) && once){
-			// This blocks new coroutines until testPP finishes and resets it, so two moves never
+			// This blocks new coroutines until TurnToWaypoint finishes and resets it, so two moves never
 			// overlap.
 			once = false;
 		distance = Vector3.Distance(this.transform.position, positions[incrementer].position);
-		StartCoroutine(testJJ());
-		StartCoroutine(testPP());
+		StartCoroutine(MoveToWaypoint());
+		StartCoroutine(TurnToWaypoint());
 	}
 	}
 
-	IEnumerator testJJ()
+	IEnumerator MoveToWaypoint()
 	{
 		while(distance > 0.1f)
 		{
@@ -44,7 +44,7 @@ public class test : MonoBehaviour {
 
 	}
 
-	IEnumerator testPP()
+	IEnumerator TurnToWaypoint()
 	{
 		while(transform.eulerAngles.y != angles[incrementer])
 		{
@@ -60,7 +60,7 @@ public class test : MonoBehaviour {
 		}
 
 		transform.eulerAngles = new Vector3(transform.eulerAngles.x , angles[incrementer] , transform.eulerAngles.z);
-		// testJJ reads positions[incrementer] until it arrives, so the index moves on only then.
+		// MoveToWaypoint reads positions[incrementer] until it arrives, so the index moves on only then.
 		while(distance > 0.1f)
 			yield return null;
 	
