@@ -73,8 +73,9 @@ public class vehiclePurchasing : MonoBehaviour {
 
 
 	public void PurchaseVehicle(){
+		int price=0;
 		// The price is read even for car 1, so vehicles[0] also needs a vehiclePrice component.
-		int price = vehicles[selectedCar-1].GetComponent<vehiclePrice>().price;
+		price = vehicles[selectedCar-1].GetComponent<vehiclePrice>().price;
 		if(selectedCar >1){
 			if(price <= coins){
 				coins-=price;
